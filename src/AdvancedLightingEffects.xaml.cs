@@ -134,12 +134,12 @@ namespace Ixtelin.Synapse3.AdvancedLightingEffects
         }
 
         /// <summary>
-        /// Order matters: the mode is stored, the panel is told, then the last effect is saved from
-        /// the toggle state, which can differ from value when called from Loaded with false while
-        /// the toggle stays checked.
+        /// Order matters: the toggle is set to value, the mode is stored, the panel is told, then
+        /// the last effect is saved from the toggle state.
         /// </summary>
         async Task OnOffAdvancedLighting(bool value)
         {
+            this.btnEffectModeToggle.IsChecked = value;
             var client = new LightingEffectsClient();
             await client.SetEnableChromaStudio(value);
             OnEffectModeChanged(new EffectModeEventArgs() { IsAdvanceMode = value });
@@ -166,10 +166,8 @@ namespace Ixtelin.Synapse3.AdvancedLightingEffects
             if (handler != null)
             {
                 handler(this, e);
-                // The combo and studio button only follow the mode when someone subscribes to
-                // EffectModeChanged; with no subscriber they keep their current enabled state.
-                LightPacsCmb.IsEnabled = this.btnChroma.IsEnabled = e.IsAdvanceMode;
             }
+            LightPacsCmb.IsEnabled = this.btnChroma.IsEnabled = e.IsAdvanceMode;
         }
        
        
