@@ -185,7 +185,7 @@ namespace Ixtelin.Synapse3.AdvancedLightingEffects
                 Name = Application.Current.TryFindResource(Constants.IXTELIN_CHROMA_MODULE).ToString().ToUpper(),
                 PluginCode = Constants.IXTELIN_CHROMA_MODULE,
                 Type = UtilityFunctions.pluginListDictionary
-                .Where<KeyValuePair<string, int>>(p => p.Value == (int)PluginType.IxtelinCHROMAStudio1)
+                .Where(p => p.Value == (int)PluginType.IxtelinCHROMAStudio1)
                 .Select(p => p.Key)
                 .FirstOrDefault(),
             };
