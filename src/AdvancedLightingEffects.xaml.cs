@@ -87,7 +87,7 @@ namespace Ixtelin.Synapse3.AdvancedLightingEffects
             btnEffectModeToggle.IsChecked = await Task.Run(() => lightingClient.GetChromaStudioSetting());
             if (lightpacs == null || lightpacs.Count == 0)
             {
-                LightPacsCmb.Visibility = System.Windows.Visibility.Collapsed;
+                LightPacsCmb.Visibility = Visibility.Collapsed;
                 btnChroma.Margin = new Thickness(0);
                 // With no packs installed, an enabled advanced mode is turned off, since nothing
                 // could be picked. The method returns before subscribing, so pack switches made
